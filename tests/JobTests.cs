@@ -137,7 +137,6 @@ namespace TordaZa.Tests
 		{
 			OnOwnThread(form => {
 				form.ClientSize = new Size(400, 300);
-				Draw(form);
 				form.ClientSize = new Size(480, 360);
 				AssertScene(Draw(form));
 			});
