@@ -17,7 +17,8 @@ namespace TordaZa
 					// The ellipse is inset 10 pixels on each side. A client area narrower than 20
 					// pixels gives a negative width.
 					Rectangle r = myForm.ClientRectangle;
-					g.FillEllipse(new LinearGradientBrush(r, Color.White, Color.Moccasin, 45F), 
+					using (Brush brush = new LinearGradientBrush(r, Color.White, Color.Moccasin, 45F))
+					g.FillEllipse(brush, 
 						r.Left + 10, r.Top+ 10, r.Width - 20, r.Height - 20);
 
 				  g.DrawEllipse(Pens.Black, r.Left + 10, r.Top+ 10, r.Width - 20, r.Height - 20);

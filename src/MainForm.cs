@@ -120,6 +120,7 @@ namespace TordaZa
 			// The gradient fills the whole client rectangle first, so nothing from the previous
 			// frame shows through.
 			g.FillRectangle(gr, ClientRectangle);
+			gr.Dispose();
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			myBackground.draw(g);
 			myRotatingText.draw(g); 

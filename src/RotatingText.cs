@@ -31,8 +31,9 @@ namespace TordaZa
 		{
 			// All 100 passes draw the same text at the same angle, so the pixels end up in the
 			// same place.
+			using (Font font = new Font("serif",32, FontStyle.Bold))
 			for(int i = 0; i < 100; i ++)
-			  drawText(g, "Hello world", myAngle, new Font("serif",32, FontStyle.Bold), Color.Green);
+			  drawText(g, "Hello world", myAngle, font, Color.Green);
 		}
 
 
@@ -58,6 +59,7 @@ namespace TordaZa
 			 (float)(textWidth * Math.Sin(theta))) / 2);
 		  graphics.RotateTransform((float)rotationAngle);
 		  graphics.DrawString(text, font, b, 0, 0);
+		  b.Dispose();
 		  // Each call resets the transform, so rotations do not pile up across the loop.
 		  graphics.ResetTransform();
 		}  
