@@ -95,14 +95,15 @@ namespace TordaZa
 		{
 			try
 			{
-				// The helper is not a background thread, so it would keep the process alive after
-				// the form closes unless it is aborted.
+				// The helper is a background thread, so it cannot keep the process alive after
+				// Main returns, even when Application.Run throws.
 				Thread t = new Thread(new ThreadStart(threadEntry));
+				t.IsBackground = true;
 				t.Start();
 			
 				Application.Run(new MainForm());
 				// This line runs only if Application.Run returns normally. If Run throws, the
-				// catch shows the message, but the loop thread keeps running.
+				// catch shows the message, and the loop thread ends with the process.
 				t.Abort();
 			}
 			catch(Exception e)
