@@ -26,7 +26,7 @@ namespace TordaZa
 		  myAngle = myAngle +  moveRate;
 		}
 
-		// this is called from MainFrom.paint. we draw the latest update
+		// this is called from MainForm.paint. we draw the latest update
 		public virtual void draw(Graphics g)
 		{
 			// All 100 passes draw the same text at the same angle, so the pixels end up in the
