@@ -18,9 +18,7 @@ namespace TordaZa
 		public MainForm()
 		{
 			Thread.CurrentThread.Name = "My Startup Thread";
-#pragma warning disable 414
 			InitializeComponent();
-#pragma warning restore 414
 			
             // The helpers are created before the timer starts, so the first tick and the first
             // paint never see a null field.
