@@ -52,8 +52,7 @@ namespace TordaZa
 			// The loop has no exit condition; the thread ends only when Main aborts it.
 			while(true)
 			{
-				long val = DateTime.Now.Ticks;
-				val.ToString();
+				DateTime.Now.Ticks.ToString();
 				AppDomain.CurrentDomain.BaseDirectory.ToString();
 				Thread.Sleep(500);
 			}
