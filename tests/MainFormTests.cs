@@ -10,10 +10,11 @@ using Xunit;
 namespace TordaZa.Tests
 {
 	/// <summary>
-	/// One test a job, in one class so that they run one after another. Mono names a thread only
-	/// once and MainForm names the thread that makes it, so each form is made on a thread of its own.
+	/// One test for each thing the program does, in one class so that they run one after another.
+	/// Mono names a thread only once and MainForm names the thread that makes it, so each form is
+	/// made on a thread of its own.
 	/// </summary>
-	public class JobTests
+	public class MainFormTests
 	{
 		static void OnOwnThread(Action<MainForm> job)
 		{
